@@ -8,6 +8,7 @@ public class ArrowBlink : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        Blink();
         // Looks up LevelController on the parent every frame, so this object must sit directly
         // under a layer; the arrow stays hidden once that layer's number passes 5.
         if (transform.parent.GetComponent<LevelController>().levelNum > 5)

@@ -25,12 +25,12 @@ public class CameraController : MonoBehaviour
             // seconds.
             var center = Vector3.MoveTowards(transform.position, destination,
                 5 / timeInSeconds * Time.deltaTime);
+            transform.position = center;
             if (Vector3.Distance(center, destination) == 0)
             {
                 moving = false;
                 return;
             }
-            transform.position = center;
         }
         else
         {
