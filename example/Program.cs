@@ -158,12 +158,11 @@ public static class Game
         var _words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         var _command = _words.FirstOrDefault() ?? "wait";
         var _count = int.TryParse(_words.ElementAtOrDefault(1), out var _number) ? _number : 1;
-        var _note = "";
+        var _frames = 1;
         if (scene == 0 && !(_command is "start" or "quit" or "wait" or "drag") || scene == 1 && _command == "drag")
         {
             return "not in this scene: " + _command + " | " + Status();
         }
-        var _layer = scene == 1 ? Level(player.GetComponent<PlayerController>().levelNum) : null;
         switch (_command)
         {
             case "start":
@@ -172,37 +171,32 @@ public static class Game
                 {
                     return "no button shows | " + Status();
                 }
-                if (_command == "start")
-                {
-                    menu.StartGame();
-                }
-                else
+                if (_command == "quit")
                 {
                     menu.QuitGame();
+                    break;
                 }
-                Frames(_command == "start" ? 3 : 1);
+                menu.StartGame();
+                _frames = 3;
                 break;
             case "left":
             case "right":
                 Input.held.Add(_command == "left" ? KeyCode.LeftArrow : KeyCode.RightArrow);
-                Frames(_count);
-                Input.held.Clear();
+                _frames = _count;
                 break;
             case "wait":
-                Frames(_count);
+                _frames = _count;
                 break;
             case "jump":
             case "esc":
             case "shift":
                 Input.pressed.Add(_command == "jump" ? KeyCode.Space : _command == "esc" ? KeyCode.Escape : KeyCode.LeftShift);
-                Frames(1);
                 break;
             case "resume":
                 pauseCanvas.SetActive(false);
                 player.SetActive(true);
                 generator.SetActive(true);
                 escMenu.SetMenuActive(false);
-                Frames(1);
                 break;
             case "land":
                 var _target = Level(_words.Length > 1 ? _count : player.GetComponent<PlayerController>().levelNum + 1);
@@ -214,12 +208,11 @@ public static class Game
                 player.transform.position = _top + new Vector3(0, 0.5f, 0);
                 player.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
                 player.SendMessage("OnCollisionEnter2D", new Collision2D(_target.platform.transform.GetChild(0).gameObject, new ContactPoint2D { normal = new Vector2(0, 1), point = _top }));
-                Frames(1);
                 break;
             case "stomp":
             case "hit":
             case "battery":
-                var _touched = _layer?.Enemy;
+                var _touched = Level(player.GetComponent<PlayerController>().levelNum)?.Enemy;
                 var _tag = _command == "battery" ? "Battery" : "Enemy";
                 if (_touched == null || !_touched.activeInHierarchy || !_touched.CompareTag(_tag))
                 {
@@ -229,31 +222,30 @@ public static class Game
                 if (_command == "battery")
                 {
                     player.SendMessage("OnTriggerEnter2D", _touched.GetComponent<Collider2D>());
+                    break;
                 }
-                else
-                {
-                    var _contact = _command == "stomp"
-                        ? new ContactPoint2D { normal = new Vector2(0, 1), point = _center + new Vector3(0, 0.5f, 0) }
-                        : new ContactPoint2D { normal = new Vector2(1, 0), point = _center + new Vector3(0.5f, 0, 0) };
-                    player.SendMessage("OnCollisionEnter2D", new Collision2D(_touched, _contact));
-                }
-                Frames(1);
+                var _contact = _command == "stomp"
+                    ? new ContactPoint2D { normal = new Vector2(0, 1), point = _center + new Vector3(0, 0.5f, 0) }
+                    : new ContactPoint2D { normal = new Vector2(1, 0), point = _center + new Vector3(0.5f, 0, 0) };
+                player.SendMessage("OnCollisionEnter2D", new Collision2D(_touched, _contact));
                 break;
             case "fall":
                 player.transform.position -= new Vector3(0, 11, 0);
-                Frames(1);
                 break;
             case "drag":
                 dragable.SendMessage("OnMouseDown");
                 Input.mousePosition = new Vector3(_count, int.TryParse(_words.ElementAtOrDefault(2), out var _y) ? _y : 0, 0);
-                Frames(1);
-                dragable.SendMessage("OnMouseUp");
                 break;
             default:
-                _note = "commands: start, quit, left N, right N, wait N, jump, esc, shift, resume, land N, stomp, hit, battery, fall, drag X Y | ";
-                break;
+                return "commands: start, quit, left N, right N, wait N, jump, esc, shift, resume, land N, stomp, hit, battery, fall, drag X Y | " + Status();
         }
-        return _note + Status();
+        Frames(_frames);
+        Input.held.Clear();
+        if (_command == "drag")
+        {
+            dragable.SendMessage("OnMouseUp");
+        }
+        return Status();
     }
 
     public static void Frames(int count)
