@@ -148,8 +148,9 @@ public static class Game
             _level.Enemy.AddComponent<EnemyController>().killAudio = new AudioClip { name = "kill" };
         }
         var _hint = Child("Hint", _layer);
-        _hint.AddComponent<ArrowBlink>().arrow = Child("Arrow", _hint);
-        _hint.GetComponent<ArrowBlink>().arrow.AddComponent<SpriteRenderer>();
+        var _arrow = Child("Arrow", _hint);
+        _arrow.AddComponent<SpriteRenderer>();
+        _hint.AddComponent<ArrowBlink>().arrow = _arrow;
         return _layer;
     }
 
@@ -266,6 +267,8 @@ public static class Game
 
     public static LevelController Level(int number) => Levels().FirstOrDefault(l => l.levelNum == number);
 
+    public static GameObject Arrow(int number) => Level(number)?.transform.Find("Hint").GetComponent<ArrowBlink>().arrow;
+
     public static string Status()
     {
         if (scene == 0)
@@ -273,7 +276,7 @@ public static class Game
             return "scene 0 | decoration " + Position(decoration) + " | dragable " + Position(dragable);
         }
         var _levelNum = player.GetComponent<PlayerController>().levelNum;
-        var _arrow = Level(_levelNum + 1)?.transform.Find("Hint").GetComponent<ArrowBlink>().arrow;
+        var _arrow = Arrow(_levelNum + 1);
         var _color = hud.energyText.color;
         var _fields = new[]
         {

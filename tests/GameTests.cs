@@ -10,7 +10,6 @@ public class GameTests
     private static EnergyController Energy => Game.player.GetComponent<EnergyController>();
     private static ScoreController Score => Game.player.GetComponent<ScoreController>();
     private static Rigidbody2D Body => Game.player.GetComponent<Rigidbody2D>();
-    private static GameObject Arrow(int layer) => Game.Level(layer).transform.Find("Hint").GetComponent<ArrowBlink>().arrow;
 
     // A new run of the game scene with no best score kept; every layer a bonus layer or none.
     private static void Play(int best = 0, bool bonus = false)
@@ -278,7 +277,7 @@ public class GameTests
     public void ArrowBlinksAndHidesPastLayer5()
     {
         Play();
-        var _renderer = Arrow(1).GetComponent<SpriteRenderer>();
+        var _renderer = Game.Arrow(1).GetComponent<SpriteRenderer>();
         Game.Run("wait 30");
         Assert.False(_renderer.enabled);
         Game.Run("wait 30");
@@ -287,8 +286,8 @@ public class GameTests
         {
             Climb();
         }
-        Assert.True(Arrow(5).activeSelf);
-        Assert.False(Arrow(6).activeSelf);
+        Assert.True(Game.Arrow(5).activeSelf);
+        Assert.False(Game.Arrow(6).activeSelf);
     }
 
     [Fact]
