@@ -22,7 +22,7 @@ public class Dragable : MonoBehaviour
             // Subtracting the current position turns the cursor into a relative offset; z is
             // dropped so the object only moves in the plane.
             var cursorPos = (Vector2)(Camera.main.ScreenToWorldPoint(Input.mousePosition) - transform.position);
-            transform.Translate((Vector3)cursorPos);
+            transform.Translate(cursorPos);
         }
     }
 }
