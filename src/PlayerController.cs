@@ -56,7 +56,7 @@ public class PlayerController : MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.Space))
         {
-            if (_canJump == true)
+            if (_canJump)
             {
                 // Jump costs 7 above 10000 points, otherwise 5.
                 jumpEnergyConsumption = _score.GetScore() > 10000 ? 7 : 5; //Jumping Energy Consumption increases due to the difficulty
@@ -101,9 +101,9 @@ public class PlayerController : MonoBehaviour
         if (other.gameObject.CompareTag("Ground"))
         {
             AudioSource.PlayClipAtPoint(HitGroundClip, Camera.main.transform.position);
-            var normal_X = contactPoint2D.normal.x;
+            var normalX = contactPoint2D.normal.x;
             // A near-zero horizontal normal means landing on top, not hitting a side.
-            if (normal_X < 0.01 && normal_X > -0.01)
+            if (normalX < 0.01 && normalX > -0.01)
             {
                 _canJump = true;
                 // Assumes the Ground collider sits two levels below a LevelController.
